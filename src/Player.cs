@@ -137,9 +137,8 @@ public class Player : MonoBehaviour
             }
             else if (estouNoChao && puloDuplo <= 0)
             {
-                // Landing refills only one jump, while the field starts at 2, so only the first
-                // airborne sequence allows two jumps.
-                puloDuplo = 1;
+                // Landing refills both jumps, as the field starts at 2.
+                puloDuplo = 2;
             }
         }
     }

@@ -30,13 +30,12 @@ public class Pontuacao : MonoBehaviour
 		Luzes.text = "People: " + LuzesTotal;
 		if (minutosJogo == 0)
 		{
-			// The "##" format prints nothing for zero, so the first second shows "Clock: s".
-			Tempo.text = "Clock: " + segundosJogo.ToString("##") + "s";
+			Tempo.text = "Clock: " + segundosJogo.ToString("0") + "s";
 		}
 		else
 		{
 			
-			Tempo.text = "Clock: " + minutosJogo.ToString("##") + ":" + segundosJogo.ToString("##");
+			Tempo.text = "Clock: " + minutosJogo.ToString("##") + ":" + segundosJogo.ToString("0");
 		}
 		
 	}

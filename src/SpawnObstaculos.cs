@@ -59,9 +59,8 @@ public class SpawnObstaculos : MonoBehaviour
     }
     public void MoveObjetos()
     {
-        // The Vector3 becomes a Vector2, so z is dropped. Vertical velocity takes the previous
-        // horizontal velocity.
-        RiggidObjetos.velocity = new Vector3(-velocidadeObjetos, RiggidObjetos.velocity.x, 1f);
+        // The Vector3 becomes a Vector2, so z is dropped. Vertical velocity keeps its own value.
+        RiggidObjetos.velocity = new Vector3(-velocidadeObjetos, RiggidObjetos.velocity.y, 1f);
     }
 
     private void OnTriggerEnter2D(Collider2D collObj)

@@ -89,9 +89,8 @@ public class SpawnPoste : MonoBehaviour
     }
     public void VelocidadePostev()
     {
-        // Vector3 to Vector2 drops z; the y component copies the old x velocity, as in
-        // SpawnObstaculos.
-        RiggidPoste.velocity = new Vector3(-velocidadePoste, RiggidPoste.velocity.x, 1f);
+        // Vector3 to Vector2 drops z; the y component keeps its own velocity, as in SpawnObstaculos.
+        RiggidPoste.velocity = new Vector3(-velocidadePoste, RiggidPoste.velocity.y, 1f);
     }
     public void AnimationState()
     {
