@@ -68,9 +68,7 @@ public class Player : MonoBehaviour
             nLampadasTocadas = 0;
             GameMinutos = 0;
             GameSegundos= 0;
-            // Translate is relative, so each reset moves the hazard a further step from wherever
-            // it currently is.
-            bueiro.transform.Translate(1799, -63, -1);
+            bueiro.transform.position = new Vector3(1799, -63, -1);
             transform.position = posInicial.transform.position;
             azul.velocidadeFundo = 1f;
             // Speed resets index fixed slots, so the inspector arrays need at least four posts and
@@ -108,11 +106,10 @@ public class Player : MonoBehaviour
                 // Running average of speed, game time and the previous value. This value is reset,
                 // but nothing shown reads it.
                 tempoJogoBasePlayer = (velocidadePlayer + Time.time + tempoJogoBasePlayer) / 2;
-                // The clock counts frames, not real time: 61 frames advance GameSegundos by one,
-                // so its rate depends on frame rate.
-                if(GameTempoSegundos >= 60)
+                // The clock counts game time: GameTempoSegundos holds the part of a second.
+                if(GameTempoSegundos + Time.deltaTime >= 1)
                 {
-                    GameTempoSegundos = 0;
+                    GameTempoSegundos += Time.deltaTime - 1;
                     GameSegundos++;
                     if(GameSegundos >= 60)
                     {  
@@ -122,7 +119,7 @@ public class Player : MonoBehaviour
                 }
                 else
                 {
-                    GameTempoSegundos++;
+                    GameTempoSegundos += Time.deltaTime;
                 }
                 AnimationsPlayer();
                 VelocidadeDoPlayer();
@@ -157,10 +154,10 @@ public class Player : MonoBehaviour
             vida -= 1;
         }
 
-        // Runs for every trigger the player enters, not only lamps, and reads exactly four posts
-        // from nPostes. Each of the four enum values matches, so every entry adds four lamps.
+        // Reads exactly four posts from nPostes; only the post that was touched adds a lamp.
         for (int i = 0; i < 4; i++)
         {
+            if (other.gameObject != nPostes[i].gameObject) continue;
             if (nPostes[i].ToqueLampada == SpawnPoste.PostesLuz.Poste1)
             {
                 corrigePontuacao++;

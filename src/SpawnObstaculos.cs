@@ -73,11 +73,9 @@ public class SpawnObstaculos : MonoBehaviour
     IEnumerator ReposicionaObjetos()
     {
         float x = Random.Range(1599f, 2400f);
-        // Multiplied by deltaTime below, so the real shift is small. At 0.02 s, x of 2000 moves
-        // about 40 units right and 1.26 down.
         posicaoObj = new Vector3(x, -63, -1);
         // Scaled time; while timeScale is 0 after game over, the move waits until play resumes.
         yield return new WaitForSeconds(0.3f);
-        RiggidObjetos.MovePosition(transform.position + posicaoObj * Time.deltaTime);
+        RiggidObjetos.MovePosition(posicaoObj);
     }
 }

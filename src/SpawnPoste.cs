@@ -121,8 +121,6 @@ public class SpawnPoste : MonoBehaviour
         float x = Random.Range(1499f, 1551f);
         posicao = new Vector3(x,-63, -1);
         yield return new WaitForSeconds(0.3f);
-        // The offset is scaled by deltaTime, so the move is a small fraction of x, about 30 units
-        // at 0.02 s.
-        RiggidPoste.MovePosition(transform.position + posicao * Time.deltaTime);
+        RiggidPoste.MovePosition(posicao);
     }
 }

@@ -68,7 +68,6 @@ namespace UnityEngine
     {
         public Vector3 position;
         public Vector3 up => new Vector3(0, 1, 0);
-        public void Translate(float x, float y, float z) => position += new Vector3(x, y, z);
     }
 
     public record struct Vector2(float x, float y)

@@ -41,9 +41,9 @@ public class GameTests
         var cena = new Cena();
         cena.Play("frames 1");
         Assert.Equal("Clock: 0s", cena.Hud.Tempo.text);
-        cena.Play("frames 60");
+        cena.Play("frames 54");
         Assert.Equal("Clock: 1s", cena.Hud.Tempo.text);
-        cena.Play("frames " + 59 * 61);
+        cena.Play("frames 2950");
         Assert.Equal("Clock: 1:0", cena.Hud.Tempo.text);
     }
 
@@ -87,28 +87,30 @@ public class GameTests
     {
         var cena = new Cena();
         var bueiro = GameObject.FindWithTag("BueiroAssasino").transform;
-        var antes = bueiro.position;
         cena.Play("frames 3630");
         cena.Play("touch player poste1");
+        cena.Play("touch player poste2");
         cena.Play("touch player finish");
         cena.Play("frames 2");
         Assert.Equal(3, cena.Player.vida);
         Assert.Equal(1, Time.timeScale);
         Assert.Equal("Clock: 0s People: 0", cena.Hud.Tempo.text + " " + cena.Hud.Luzes.text);
         Assert.Equal(GameObject.FindWithTag("PoscicaoInicial").transform.position, cena.Player.transform.position);
-        Assert.Equal(antes + new Vector3(1799, -63, -1), bueiro.position);
+        Assert.Equal(new Vector3(1799, -63, -1), bueiro.position);
         var velocidades = cena.Postes.Select(p => p.velocidadePoste).Concat(cena.Obstaculos.Select(o => o.velocidadeObjetos));
         Assert.All(velocidades.Append(cena.Fundo.velocidadeFundo).Append(cena.Chao.scrollSpeedv), v => Assert.Equal(1, v));
     }
 
     [Fact]
-    public void EachTriggerThePlayerEntersAddsALampPerPost()
+    public void OnlyATouchedPostAddsALamp()
     {
         var cena = new Cena();
+        cena.Play("touch player obstaculo1");
         cena.Play("touch player poste2");
+        cena.Play("touch player poste3");
         cena.Play("frames 1");
-        Assert.Equal(4, cena.Player.nLampadasTocadas);
-        Assert.Equal("People: 2", cena.Hud.Luzes.text);
+        Assert.Equal(2, cena.Player.nLampadasTocadas);
+        Assert.Equal("People: 1", cena.Hud.Luzes.text);
         cena.Player.nLampadasTocadas = 5;
         cena.Play("frames 1");
         Assert.Equal("People: 2", cena.Hud.Luzes.text);
@@ -127,8 +129,9 @@ public class GameTests
         cena.Play("login ana");
         Assert.Equal("ana", cena.Social.userIdText.text);
         cena.Play("touch player poste1");
+        cena.Play("touch player poste2");
         cena.Play("frames 1");
-        Assert.Contains("pontuação: 2 Pessoas", Saida(() => cena.Play("share")));
+        Assert.Contains("pontuação: 1 Pessoas", Saida(() => cena.Play("share")));
     }
 
     [Fact]
@@ -172,14 +175,13 @@ public class GameTests
             Assert.Equal(new Vector2(-2, 0), obstaculo.GetComponent<Rigidbody2D>().velocity);
             Assert.Equal(0, obstaculo.transform.position.y);
         }
-        var antes = cena.Obstaculos[0].transform.position;
         cena.Play("touch obstaculo1 spawn");
         cena.Play("frames 10");
-        Assert.Equal(antes.y, cena.Obstaculos[0].transform.position.y);
+        Assert.Equal(0, cena.Obstaculos[0].transform.position.y);
         cena.Play("frames 10");
         var depois = cena.Obstaculos[0].transform.position;
-        Assert.Equal(-63 * 0.02f, depois.y - antes.y, 3);
-        Assert.InRange(depois.x - antes.x + 20 * 2 * 0.02f, 1599 * 0.02f - 0.01f, 2400 * 0.02f + 0.01f);
+        Assert.Equal(-63, depois.y);
+        Assert.InRange(depois.x, 1599 - 1, 2400);
     }
 
     [Fact]
@@ -197,12 +199,12 @@ public class GameTests
         cena.Play("frames 1");
         Assert.Equal(1, cena.Postes[0].lampadasTocadas);
         Assert.Equal((true, false), (luz.GetBool("Apagado"), luz.GetBool("Aceso")));
-        var antes = cena.Postes[0].transform.position;
         cena.Play("touch poste1 spawn");
         cena.Play("frames 1");
         Assert.Equal((false, true), (luz.GetBool("Apagado"), luz.GetBool("Aceso")));
         cena.Play("frames 20");
-        Assert.Equal(-63 * 0.02f, cena.Postes[0].transform.position.y - antes.y, 3);
+        Assert.Equal(-63, cena.Postes[0].transform.position.y);
+        Assert.InRange(cena.Postes[0].transform.position.x, 1499 - 1, 1551);
     }
 
     [Fact]
