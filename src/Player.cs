@@ -92,8 +92,8 @@ public class Player : MonoBehaviour
                 // screen is shown.
                 Time.timeScale = 0;
                 estaVivo = false;
-                Game.gameObject.SetActive(false);
-                TelaGameOver.gameObject.SetActive(true);
+                Game.SetActive(false);
+                TelaGameOver.SetActive(true);
             }
 
             estouNoChao = Physics2D.OverlapCircle(validaChao.position, raioValidaChao, Chaolayer);
