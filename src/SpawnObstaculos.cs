@@ -59,8 +59,7 @@ public class SpawnObstaculos : MonoBehaviour
     }
     public void MoveObjetos()
     {
-        // The Vector3 becomes a Vector2, so z is dropped. Vertical velocity keeps its own value.
-        RiggidObjetos.velocity = new Vector3(-velocidadeObjetos, RiggidObjetos.velocity.y, 1f);
+        RiggidObjetos.velocity = new Vector2(-velocidadeObjetos, RiggidObjetos.velocity.y);
     }
 
     private void OnTriggerEnter2D(Collider2D collObj)

@@ -89,8 +89,7 @@ public class SpawnPoste : MonoBehaviour
     }
     public void VelocidadePostev()
     {
-        // Vector3 to Vector2 drops z; the y component keeps its own velocity, as in SpawnObstaculos.
-        RiggidPoste.velocity = new Vector3(-velocidadePoste, RiggidPoste.velocity.y, 1f);
+        RiggidPoste.velocity = new Vector2(-velocidadePoste, RiggidPoste.velocity.y);
     }
     public void AnimationState()
     {
