@@ -130,7 +130,7 @@ public class Player : MonoBehaviour
             if (Input.GetMouseButtonDown(0) && puloDuplo > 0)
             {
                 Riggid.AddForce(Trans.up * forcaDoPulo);
-                puloDuplo += -1;
+                puloDuplo -= 1;
             }
             else if (estouNoChao && puloDuplo <= 0)
             {
